@@ -328,7 +328,7 @@ namespace Mobile_Project_MVC.Controllers
                 Mobiles m = new Mobiles();
                 m.name = Request["name"];
                 m.desc = Request["desc"];
-                m.price = float.Parse(Request["price"]);
+                m.price = double.Parse(Request["price"]);
                 m.year = Request["year"];
                 m.model = Request["model"];
                 m.company = Request["company"];
@@ -350,7 +350,7 @@ namespace Mobile_Project_MVC.Controllers
                 laptops m = new laptops();
                 m.name = Request["name"];
                 m.desc = Request["desc"];
-                m.price = float.Parse(Request["price"]);
+                m.price = double.Parse(Request["price"]);
                 m.year = Request["year"];
                 m.model = Request["model"];
                 m.company = Request["company"];

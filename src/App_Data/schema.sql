@@ -1,0 +1,18 @@
+-- The shop's database (SQLite under the SQL Server Compact stand-in in stubs/); run.sh makes App_Data/shop.sdf from it.
+CREATE TABLE admins (Id INTEGER PRIMARY KEY AUTOINCREMENT, email TEXT COLLATE NOCASE, password TEXT COLLATE NOCASE, type TEXT COLLATE NOCASE);
+CREATE TABLE users (Id INTEGER PRIMARY KEY AUTOINCREMENT, name TEXT COLLATE NOCASE, email TEXT COLLATE NOCASE, mobile TEXT COLLATE NOCASE,
+  password TEXT COLLATE NOCASE, type TEXT COLLATE NOCASE);
+CREATE TABLE Mobiles (mobId INTEGER PRIMARY KEY AUTOINCREMENT, name TEXT COLLATE NOCASE, [desc] TEXT COLLATE NOCASE, price FLOAT,
+  year TEXT COLLATE NOCASE, model TEXT COLLATE NOCASE, company TEXT COLLATE NOCASE, pic TEXT COLLATE NOCASE);
+CREATE TABLE laptops (laptopId INTEGER PRIMARY KEY AUTOINCREMENT, name TEXT COLLATE NOCASE, [desc] TEXT COLLATE NOCASE, price FLOAT,
+  year TEXT COLLATE NOCASE, model TEXT COLLATE NOCASE, company TEXT COLLATE NOCASE, ram TEXT COLLATE NOCASE, rom TEXT COLLATE NOCASE,
+  display_size TEXT COLLATE NOCASE, processor TEXT COLLATE NOCASE, pic TEXT COLLATE NOCASE);
+CREATE TABLE carts (Id INTEGER PRIMARY KEY AUTOINCREMENT, userId INT, productId INT, productName TEXT COLLATE NOCASE, quantity INT,
+  price FLOAT, date DATETIME, email TEXT COLLATE NOCASE, type TEXT COLLATE NOCASE);
+CREATE TABLE makeOrders (orderId INTEGER PRIMARY KEY AUTOINCREMENT, userId INT, productId INT, productName TEXT COLLATE NOCASE,
+  quantity INT, price FLOAT, date DATETIME, email TEXT COLLATE NOCASE, type TEXT COLLATE NOCASE);
+CREATE TABLE Sales (saleId INTEGER PRIMARY KEY AUTOINCREMENT, orderId INT, userId INT, productId INT, productName TEXT COLLATE NOCASE,
+  quantity INT, price FLOAT, date DATETIME, email TEXT COLLATE NOCASE, type TEXT COLLATE NOCASE);
+INSERT INTO admins (email, password, type) VALUES ('admin', 'admin123', 'admin');
+-- single/{id} and order/{id} look an id up among the mobiles first: laptop ids start apart from mobile ids.
+INSERT INTO sqlite_sequence (name, seq) VALUES ('laptops', 100000);

@@ -1,0 +1,1 @@
+<%@ Application Inherits="Mobile_Project_MVC.MvcApplication" Language="C#" %>
