@@ -194,10 +194,10 @@ public class SiteTests
         Assert.Equal("/Home/contact", site.Path);
     }
 
-    [Theory]
-    [InlineData("about"), InlineData("store"), InlineData("blog"), InlineData("developer")]
-    public void PlainPagesRenderInTheLayout(string page)
+    [Fact]
+    public void PlainPagesRenderInTheLayout()
     {
-        Assert.Contains("href=\"/Home/laptop\"", new Site().Get("Home/" + page));
+        foreach (string page in new[] { "about", "store", "blog", "developer" })
+            Assert.Contains("href=\"/Home/laptop\"", new Site().Get("Home/" + page));
     }
 }
