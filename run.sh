@@ -12,11 +12,11 @@ dotnet build src -nologo -v q
 # serve SITE PORT: makes the database from the schema when it is missing, then starts fastcgi-mono-server4
 # (on PORT + 1000) and nginx on 127.0.0.1:PORT in the background.
 serve() {
-  local site=$1 port=$2 run
+  local site=$1 port=$2 fcgi=$(($2 + 1000)) run
   run=$(mktemp -d)
   [ -f "$site/App_Data/shop.sdf" ] || sqlite3 "$site/App_Data/shop.sdf" < "$site/App_Data/schema.sql"
-  sed "s|@SITE@|$site|; s|@PORT@|$port|; s|@FCGI@|$((port + 1000))|; s|@RUN@|$run|" host/nginx.conf > "$run/nginx.conf"
-  (cd "$site" && exec fastcgi-mono-server4 /applications=/:"$site" /socket=tcp:127.0.0.1:$((port + 1000))) > "$run/fastcgi.log" 2>&1 &
+  sed "s|@SITE@|$site|; s|@PORT@|$port|; s|@FCGI@|$fcgi|; s|@RUN@|$run|" host/nginx.conf > "$run/nginx.conf"
+  (cd "$site" && exec fastcgi-mono-server4 /applications=/:"$site" /socket=tcp:127.0.0.1:$fcgi) > "$run/fastcgi.log" 2>&1 &
   nginx -p "$run" -e "$run/error.log" -c "$run/nginx.conf" &
   trap 'kill $(jobs -p) 2>/dev/null' EXIT
 }

@@ -37,7 +37,7 @@ public class Site
         return site;
     }
 
-    // Signs a new user up and logs them in; returns the user's email.
+    // Signs a new user up and logs them in; hands out the user's email.
     public static Site User(out string email)
     {
         var site = new Site();
