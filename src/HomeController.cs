@@ -11,7 +11,9 @@ namespace Mobile_Project_MVC.Controllers
     public class HomeController : Controller
     {
         private DataClasses1DataContext dc = new DataClasses1DataContext();
-        static int count;
+        int count { get { return Session["count"] as int? ?? 0; } set { Session["count"] = value; } }
+        static string[] pictures = { ".jpg", ".jpeg", ".png", ".gif", ".bmp", ".webp" };
+        bool isAdmin() { return (string)Session["login"] == "login" && (string)Session["person"] == "admin"; }
         public ActionResult login()
         {
             string email = Request["email"];
@@ -64,6 +66,7 @@ namespace Mobile_Project_MVC.Controllers
         }
         public ActionResult updateAd()
         {
+            if (!isAdmin()) return RedirectToAction("loginP");
             try {
                 admins adm = dc.admins.First(b => b.password != Request["pass"]);
                 adm.password = Request["pass"];
@@ -74,6 +77,7 @@ namespace Mobile_Project_MVC.Controllers
         }
         public ActionResult viewOrders()
         {
+            if (!isAdmin()) return RedirectToAction("loginP");
             try {
                 var all = from n in dc.makeOrders orderby n.orderId descending select n;
                 List<makeOrders> b = new List<makeOrders>();
@@ -90,6 +94,7 @@ namespace Mobile_Project_MVC.Controllers
         }
         public ActionResult viewSales()
         {
+            if (!isAdmin()) return RedirectToAction("loginP");
             try
             {
                 var all = from n in dc.Sales orderby n.saleId descending select n;
@@ -110,7 +115,7 @@ namespace Mobile_Project_MVC.Controllers
             count = 0;
             Session["count"] = "no items";
             try {
-                var all = from n in dc.carts select n;
+                var all = from n in dc.carts where n.userId == (int?)Session["userId"] select n;
                 foreach (var i in all)
                 {
                     makeOrders b = new makeOrders();
@@ -188,6 +193,7 @@ namespace Mobile_Project_MVC.Controllers
         }
 
         public ActionResult deleteOrder(int id) {
+            if (!isAdmin()) return RedirectToAction("loginP");
             makeOrders b = new makeOrders();
             b = dc.makeOrders.First(a => a.orderId == id);
             dc.makeOrders.DeleteOnSubmit(b);
@@ -196,9 +202,10 @@ namespace Mobile_Project_MVC.Controllers
         }
         public ActionResult updateUs()
         {
+            if ((string)Session["login"] != "login" || (string)Session["person"] == "admin") return RedirectToAction("loginP");
             try
             {
-                users us = dc.users.First(b => b.email == Request["email"]);
+                users us = dc.users.First(b => b.email == Request["email"] && b.Id == (int)Session["userId"]);
                 us.email = Request["email"];
                 us.mobile = Request["mob"];
                 us.password = Request["pass"];
@@ -214,7 +221,7 @@ namespace Mobile_Project_MVC.Controllers
             Session["login"] = "abc";
             try
             {
-                var ques = from n in dc.carts select n;
+                var ques = from n in dc.carts where n.userId == (int?)Session["userId"] select n;
                 foreach (var a in ques)
                 {
                     dc.carts.DeleteOnSubmit(a);
@@ -262,6 +269,7 @@ namespace Mobile_Project_MVC.Controllers
         }
         public ActionResult editMobilesCheck(int id)
         {
+            if (!isAdmin()) return RedirectToAction("loginP");
             Mobiles edit = dc.Mobiles.First(a => a.mobId == id);
             edit.name = Request["name"];
             edit.desc = Request["desc"];
@@ -283,6 +291,7 @@ namespace Mobile_Project_MVC.Controllers
         }
         public ActionResult editLaptopsCheck(int id)
         {
+            if (!isAdmin()) return RedirectToAction("loginP");
             laptops edit = dc.laptops.First(a => a.laptopId == id);
             edit.name = Request["name"];
             edit.desc = Request["desc"];
@@ -302,6 +311,7 @@ namespace Mobile_Project_MVC.Controllers
         // delete laptops-mobiles
 
         public ActionResult deleteLaptops(int id) {
+            if (!isAdmin()) return RedirectToAction("loginP");
             laptops edit = new laptops();
             edit = dc.laptops.First(a => a.laptopId == id);
             dc.laptops.DeleteOnSubmit(edit);
@@ -310,6 +320,7 @@ namespace Mobile_Project_MVC.Controllers
         }
         public ActionResult deleteMobiles(int id)
         {
+            if (!isAdmin()) return RedirectToAction("loginP");
             Mobiles edit = new Mobiles();
             edit = dc.Mobiles.First(a => a.mobId == id);
             dc.Mobiles.DeleteOnSubmit(edit);
@@ -320,7 +331,8 @@ namespace Mobile_Project_MVC.Controllers
 
         public ActionResult check(HttpPostedFileBase file)
         {
-            if (file != null)
+            if (!isAdmin()) return RedirectToAction("loginP");
+            if (file != null && pictures.Contains(System.IO.Path.GetExtension(file.FileName).ToLower()))
             {
                 var fileName = System.IO.Path.GetFileName(file.FileName);
                 var path = System.IO.Path.Combine(Server.MapPath("~/images/mob"), fileName);
@@ -342,7 +354,8 @@ namespace Mobile_Project_MVC.Controllers
 
         public ActionResult addLaptopsDB(HttpPostedFileBase file)
         {
-            if (file != null)
+            if (!isAdmin()) return RedirectToAction("loginP");
+            if (file != null && pictures.Contains(System.IO.Path.GetExtension(file.FileName).ToLower()))
             {
                 var fileName = System.IO.Path.GetFileName(file.FileName);
                 var path = System.IO.Path.Combine(Server.MapPath("~/images/laptops"), fileName);
@@ -367,6 +380,7 @@ namespace Mobile_Project_MVC.Controllers
         }
         public ActionResult deliverOrder(int id)
         {
+            if (!isAdmin()) return RedirectToAction("loginP");
             makeOrders del = new makeOrders();
            del = dc.makeOrders.First(a => a.orderId == id);
 
@@ -698,7 +712,7 @@ namespace Mobile_Project_MVC.Controllers
             {
                 count = 0;
                 Session["count"] = "no items";
-                var ques = from n in dc.carts select n;
+                var ques = from n in dc.carts where n.userId == (int?)Session["userId"] select n;
                 foreach (var a in ques)
                 {
                     dc.carts.DeleteOnSubmit(a);

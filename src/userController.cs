@@ -9,7 +9,7 @@ namespace Mobile_Project_MVC.Controllers
         private DataClasses1DataContext dc = new DataClasses1DataContext();
         public ActionResult viewCart()
         {
-            return View(dc.carts.ToList());
+            return View(dc.carts.Where(c => c.userId == (int?)Session["userId"]).ToList());
         }
     }
 }

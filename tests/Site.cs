@@ -47,16 +47,17 @@ public class Site
         return site;
     }
 
-    // Adds a mobile ("mob") or laptop ("laptops") with a picture through the admin's forms; returns its id.
-    public int Add(string kind, string name, string company, string price = "1000")
+    // Adds a mobile ("mob") or laptop ("laptops") with a picture through the admin's forms; returns its id, or 0 when it is not listed.
+    public int Add(string kind, string name, string company, string price = "1000", string picture = ".png")
     {
         var form = new MultipartFormDataContent();
         foreach (var (field, value) in new[] { ("name", name), ("desc", "about " + name), ("price", price), ("year", "2024"),
                  ("model", "M1"), ("company", company), ("ram", "16"), ("rom", "512"), ("display", "14"), ("processor", "i7") })
             form.Add(new StringContent(value), field);
-        form.Add(new ByteArrayContent(new byte[] { 137, 80, 78, 71 }), "file", name + ".png");
+        form.Add(new ByteArrayContent(new byte[] { 137, 80, 78, 71 }), "file", name + picture);
         Send(new HttpRequestMessage(HttpMethod.Post, kind == "mob" ? "Home/check" : "Home/addLaptopsDB") { Content = form });
         string list = Get(kind == "mob" ? "Home/mobile" : "Home/laptop");
-        return int.Parse(Regex.Match(list, "single/(\\d+)\">" + name + "<").Groups[1].Value);
+        int.TryParse(Regex.Match(list, "single/(\\d+)\">" + name + "<").Groups[1].Value, out int id);
+        return id;
     }
 }

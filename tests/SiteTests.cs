@@ -16,6 +16,8 @@ public class SiteTests
         Assert.Contains(laptop, home);
         Assert.Contains("src=\"/images/laptops/" + laptop + ".png\"", home);
         new Site().Get("images/laptops/" + laptop + ".png");
+        Assert.Equal(0, new Site().Add("mob", Unique("Phone"), "htc"));
+        Assert.Equal(0, admin.Add("mob", Unique("Phone"), "htc", "1", ".txt"));
     }
 
     [Fact]
@@ -41,14 +43,17 @@ public class SiteTests
     {
         var user = Site.User(out string email);
         user.Post("Home/updateUs", "email", email, "mob", "0311", "pass", "pw2");
+        Site.User(out _).Post("Home/updateUs", "email", email, "mob", "1", "pass", "other");
         Assert.Contains("Not Valid", new Site().Post("Home/login", "email", email, "pass", "pw"));
         Assert.Contains("Logged in: Tester", new Site().Post("Home/login", "email", email, "pass", "pw2"));
 
         var admin = Site.Admin();
         Assert.Contains("updateAd", admin.Get("Home/adminP"));
-        admin.Post("Home/updateAd", "pass", "secret2");
         try
         {
+            new Site().Post("Home/updateAd", "pass", "stolen");
+            Assert.Contains("Admin panel", new Site().Post("Home/login", "email", "admin", "pass", "admin123"));
+            admin.Post("Home/updateAd", "pass", "secret2");
             Assert.Contains("Not Valid", new Site().Post("Home/login", "email", "admin", "pass", "admin123"));
             Assert.Contains("Admin panel", new Site().Post("Home/login", "email", "admin", "pass", "secret2"));
         }
@@ -63,6 +68,7 @@ public class SiteTests
         int id = admin.Add("mob", name, "samsung");
         Assert.Contains("value=\"" + name + "\"", admin.Get("Home/editMobiles/" + id));
         admin.Post("Home/editMobilesCheck/" + id, "name", name + "X", "desc", "d", "price", "750", "year", "2025", "model", "S9", "company", "samsung");
+        new Site().Get("Home/deleteMobiles/" + id);
         Assert.Contains("<td>" + name + "X</td><td>750</td>", admin.Get("Home/viewMobiles"));
         Assert.Contains(name + ".png", admin.Get("Home/tryImg"));
         Assert.DoesNotContain(name, admin.Get("Home/deleteMobiles/" + id));
@@ -124,14 +130,18 @@ public class SiteTests
     }
 
     [Fact]
-    public void VisitorOnTheHomePageEmptiesTheCart()
+    public void OtherVisitorsLeaveAUsersCartAlone()
     {
         int id = Site.Admin().Add("laptops", Unique("Book"), "apple");
         var user = Site.User(out _);
         user.Get("Home/apple_laptops");
         user.Post("Home/addToCart/" + id + ",laptop", "quantity", "1");
         new Site().Get("");
-        Assert.DoesNotContain("<td>laptop</td>", user.Get("user/viewCart"));
+        var other = Site.User(out _);
+        Assert.DoesNotContain("<td>laptop</td>", other.Get("user/viewCart"));
+        other.Get("Home/makeOrderCart");
+        other.Get("Home/logout");
+        Assert.Contains("<td>laptop</td>", user.Get("user/viewCart"));
     }
 
     [Fact]
@@ -163,10 +173,14 @@ public class SiteTests
         user.Post("Home/placeOrder/" + id, "email", email, "productName", phone + "B", "quantity", "1");
         string orders = admin.Get("Home/viewOrders");
         var ids = System.Text.RegularExpressions.Regex.Matches(orders, "deliverOrder/(\\d+)").Select(m => m.Groups[1].Value).ToList();
+        var visitor = new Site();
+        Assert.DoesNotContain(email, visitor.Get("Home/viewOrders"));
+        visitor.Get("Home/deleteOrder/" + ids[0]);
         admin.Get("Home/deliverOrder/" + ids[1]);
         orders = admin.Get("Home/deleteOrder/" + ids[0]);
         Assert.DoesNotContain(phone, orders);
         Assert.Contains(email + "</td><td>" + phone + "</td>", admin.Get("Home/viewSales"));
+        Assert.DoesNotContain(email, visitor.Get("Home/viewSales"));
     }
 
     [Fact]
