@@ -17,7 +17,6 @@ namespace Mobile_Project_MVC.Controllers
         public ActionResult login()
         {
             string email = Request["email"];
-            string passs = Request["pass"];
             int flag = 1;
             admins adm = new admins();
             users us = new users();
@@ -194,8 +193,7 @@ namespace Mobile_Project_MVC.Controllers
 
         public ActionResult deleteOrder(int id) {
             if (!isAdmin()) return RedirectToAction("loginP");
-            makeOrders b = new makeOrders();
-            b = dc.makeOrders.First(a => a.orderId == id);
+            makeOrders b = dc.makeOrders.First(a => a.orderId == id);
             dc.makeOrders.DeleteOnSubmit(b);
             dc.SubmitChanges();
             return RedirectToAction("viewOrders");
@@ -312,8 +310,7 @@ namespace Mobile_Project_MVC.Controllers
 
         public ActionResult deleteLaptops(int id) {
             if (!isAdmin()) return RedirectToAction("loginP");
-            laptops edit = new laptops();
-            edit = dc.laptops.First(a => a.laptopId == id);
+            laptops edit = dc.laptops.First(a => a.laptopId == id);
             dc.laptops.DeleteOnSubmit(edit);
             dc.SubmitChanges();
             return RedirectToAction("viewLaptops");
@@ -321,8 +318,7 @@ namespace Mobile_Project_MVC.Controllers
         public ActionResult deleteMobiles(int id)
         {
             if (!isAdmin()) return RedirectToAction("loginP");
-            Mobiles edit = new Mobiles();
-            edit = dc.Mobiles.First(a => a.mobId == id);
+            Mobiles edit = dc.Mobiles.First(a => a.mobId == id);
             dc.Mobiles.DeleteOnSubmit(edit);
             dc.SubmitChanges();
             return RedirectToAction("viewMobiles");
@@ -381,8 +377,7 @@ namespace Mobile_Project_MVC.Controllers
         public ActionResult deliverOrder(int id)
         {
             if (!isAdmin()) return RedirectToAction("loginP");
-            makeOrders del = new makeOrders();
-           del = dc.makeOrders.First(a => a.orderId == id);
+            makeOrders del = dc.makeOrders.First(a => a.orderId == id);
 
             // Add Into Sales Orders now delete thsi order from DataBase
             Sales s = new Sales();
@@ -483,16 +478,14 @@ namespace Mobile_Project_MVC.Controllers
 
         public ActionResult single(int id)
         {
-            Mobiles f = new Mobiles();
             try
             {
-                f = dc.Mobiles.First(a => a.mobId == id && a.pic.Contains("mob"));
+                Mobiles f = dc.Mobiles.First(a => a.mobId == id && a.pic.Contains("mob"));
                 return View(f);
             }
             catch (Exception e)
             {
-                laptops l = new laptops();
-                l = dc.laptops.First(a => a.laptopId == id && a.pic.Contains("laptops"));
+                laptops l = dc.laptops.First(a => a.laptopId == id && a.pic.Contains("laptops"));
                 return View(l);
             }
 
@@ -671,17 +664,15 @@ namespace Mobile_Project_MVC.Controllers
                 Session["order"] = "yes";
                 return RedirectToAction("loginP");
             }
-            Mobiles m = new Mobiles();
             try
             {
 
-                m = dc.Mobiles.First(a => a.mobId == id && a.pic.Contains("mob"));
+                Mobiles m = dc.Mobiles.First(a => a.mobId == id && a.pic.Contains("mob"));
                 return View(m);
             }
             catch (Exception e)
             {
-                laptops l = new laptops();
-                l = dc.laptops.First(a => a.laptopId == id && a.pic.Contains("laptops"));
+                laptops l = dc.laptops.First(a => a.laptopId == id && a.pic.Contains("laptops"));
                 return View(l);
 
             }
