@@ -178,7 +178,7 @@ namespace Mobile_Project_MVC.Controllers
                     }
                     catch (Exception erro)
                     {
-                        ViewBag.message = erro.Message.ToString();
+                        ViewBag.message = erro.Message;
                     }
                     dc.makeOrders.InsertOnSubmit(b);
                     dc.carts.DeleteOnSubmit(i);
@@ -567,7 +567,7 @@ namespace Mobile_Project_MVC.Controllers
                     }
                     catch (Exception erro)
                     {
-                        ViewBag.message = erro.Message.ToString();
+                        ViewBag.message = erro.Message;
                     }
                     //END
 
@@ -641,7 +641,7 @@ namespace Mobile_Project_MVC.Controllers
                     }
                     catch (Exception erro)
                     {
-                        ViewBag.message = erro.Message.ToString();
+                        ViewBag.message = erro.Message;
                     }
                     //END
                     return RedirectToAction("laptop");
@@ -768,7 +768,7 @@ namespace Mobile_Project_MVC.Controllers
                 _smtpClient.Send(_mailMessage);
             }
             catch (Exception e) {
-                ViewBag.message = e.Message.ToString();
+                ViewBag.message = e.Message;
             }
             return RedirectToAction("contact");
         }
